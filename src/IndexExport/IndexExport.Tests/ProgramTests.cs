@@ -27,6 +27,13 @@ namespace IndexExport.Tests
                 "indexdata/a.bin\t900150983cd24fb0d6963f7d28e17f72\t900150983cd24fb0d6963f7d28e17f72\t3",
                 "indexdata/sub/b.bin\t5d41402abc4b2a76b9719d911017c592\t5d41402abc4b2a76b9719d911017c592\t5",
             }, lines);
+
+            string outside = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "indexoutside"));
+            Directory.CreateDirectory(outside);
+            File.WriteAllText(Path.Combine(outside, "a.bin"), "abc");
+            Program.FindAllDir(outside);
+            Assert.Equal(new[] { "../indexoutside/a.bin\t900150983cd24fb0d6963f7d28e17f72\t900150983cd24fb0d6963f7d28e17f72\t3" },
+                File.ReadAllLines(Path.Combine(outside, "index.txt")));
         }
     }
 }
