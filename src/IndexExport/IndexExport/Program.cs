@@ -22,8 +22,7 @@ namespace IndexExport
             }
             try
             {
-                string gardan = FilePath;
-                FileStream stream = new FileStream(gardan + Path.DirectorySeparatorChar + "index.txt", FileMode.Create);
+                FileStream stream = new FileStream(FilePath + Path.DirectorySeparatorChar + "index.txt", FileMode.Create);
                 //包装成可写文本流
                 StreamWriter StreamWriterObject = new StreamWriter(stream);
                 //取得指定路径下对象
