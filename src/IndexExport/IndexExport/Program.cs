@@ -36,9 +36,9 @@ namespace IndexExport
                         string strMd5 = GetVerifyStringBySingleFile(fi.DirectoryName + Path.DirectorySeparatorChar + fi.Name);
                         //写入数据
                         string FullName = fi.DirectoryName + Path.DirectorySeparatorChar + fi.Name;
-                        string Files2 = Path.GetRelativePath(AppDomain.CurrentDomain.BaseDirectory, FullName);
-                        Files2 = Files2.Replace("\\", "/");
-                        StreamWriterObject.WriteLine(Files2 + "\t" + strMd5 + "\t" + strMd5 + "\t" + fi.Length);
+                        string relativePath = Path.GetRelativePath(AppDomain.CurrentDomain.BaseDirectory, FullName);
+                        relativePath = relativePath.Replace("\\", "/");
+                        StreamWriterObject.WriteLine(relativePath + "\t" + strMd5 + "\t" + strMd5 + "\t" + fi.Length);
                     }
                 }
                 //关闭
